@@ -1,5 +1,7 @@
 public partial class CarControllerScript : UnityEngine.MonoBehaviour
 {
+    public float maxTorque;
+
     public CarControllerScript()
     {
         // Default maximum torque of 50, set when an instance is constructed.
