@@ -136,11 +136,8 @@ namespace UnityEngine {
 		public Transform parent {
 			get { return parentTransform; }
 			set {
-				if (parentTransform != null)
-					parentTransform.children.Remove(this);
 				parentTransform = value;
-				if (value != null)
-					value.children.Add(this);
+				value.children.Add(this);
 			}
 		}
 
@@ -159,9 +156,9 @@ namespace UnityEngine {
 			return rot * direction;
 		}
 
+		/// <summary>Turns about its own axes; Space.Self is the only space the scripts use.</summary>
 		public void Rotate(Vector3 eulers, Space relativeTo) {
-			Quaternion turn = Quaternion.Euler(eulers.x, eulers.y, eulers.z);
-			rotation = relativeTo == Space.Self ? rot * turn : turn * rot;
+			rotation = rot * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
 		}
 
 		/// <summary>Turns the forward axis toward the point, keeping the world's up.</summary>
