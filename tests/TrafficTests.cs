@@ -7,20 +7,23 @@ public class TrafficTests : SceneTest {
 	/// <summary>
 	/// Nothing before the distance is covered; then, off its target with its heading off 0, a frame
 	/// steers, brakes and cuts torque as that script's band says; at its target it stops steering
-	/// and braking, restores full torque, and starts no further lane change.
+	/// and braking, restores full torque, and starts no further lane change. Placed again by
+	/// setPosition, at heading 0 as it leaves it, it changes lane once more after the distance
+	/// from there, and placed in mid change it drives on straight until then.
 	/// </summary>
 	[Theory]
-	[InlineData(typeof(Car1AI_Script), CarPosition.Right, 5f, 350f, 16f, 20f, 30f, 0.1f, 50f)]
-	[InlineData(typeof(Car1AI_Script), CarPosition.Left, -5f, 10f, 4f, 20f, 30f, -0.3f, 50f)]
-	[InlineData(typeof(Car1AI_Script), CarPosition.CenterLeft, -1f, 358f, -10f, 20f, 30f, -8f, 50f)]
-	[InlineData(typeof(Car1AI_Script), CarPosition.CenterRight, 1f, 10f, 10f, 20f, 30f, 9f, 50f)]
-	[InlineData(typeof(Car2AI_Script), CarPosition.Right, 5f, 350f, -6f, 10f, 20f, 0.1f, 20f)]
-	[InlineData(typeof(Car2AI_Script), CarPosition.Left, -5f, 10f, 4f, 10f, 20f, -0.3f, 20f)]
-	[InlineData(typeof(Car2AI_Script), CarPosition.CenterLeft, -1f, 358f, -10f, 10f, 20f, -9f, 20f)]
-	[InlineData(typeof(BusAI_Script), CarPosition.Right, 5f, 358f, -5f, 20f, 20f, 0.1f, 40f)]
-	[InlineData(typeof(BusAI_Script), CarPosition.Left, -5f, 10f, 5f, 20f, 20f, -0.3f, 40f)]
-	[InlineData(typeof(BusAI_Script), CarPosition.CenterLeft, -1f, 358f, -5f, 20f, 20f, -9f, 40f)]
-	public void LaneChange(Type script, CarPosition position, float x, float heading, float steer, float torque, float brake, float targetX, float fullTorque) {
+	[InlineData(typeof(Car1AI_Script), CarPosition.Right, 5f, 350f, 16f, 20f, 30f, 0.1f, 50f, 16f)]
+	[InlineData(typeof(Car1AI_Script), CarPosition.Left, -5f, 10f, 4f, 20f, 30f, -0.3f, 50f, 10f)]
+	[InlineData(typeof(Car1AI_Script), CarPosition.CenterLeft, -1f, 358f, -10f, 20f, 30f, -8f, 50f, -10f)]
+	[InlineData(typeof(Car1AI_Script), CarPosition.CenterRight, 1f, 10f, 10f, 20f, 30f, 9f, 50f, 10f)]
+	[InlineData(typeof(Car2AI_Script), CarPosition.Right, 5f, 350f, -6f, 10f, 20f, 0.1f, 20f, -6f)]
+	[InlineData(typeof(Car2AI_Script), CarPosition.Left, -5f, 10f, 4f, 10f, 20f, -0.3f, 20f, 10f)]
+	[InlineData(typeof(Car2AI_Script), CarPosition.Left, -0.8f, 340f, 12f, 10f, 20f, -0.3f, 20f, 0f)]
+	[InlineData(typeof(Car2AI_Script), CarPosition.CenterLeft, -1f, 358f, -10f, 10f, 20f, -9f, 20f, -10f)]
+	[InlineData(typeof(BusAI_Script), CarPosition.Right, 5f, 358f, -5f, 20f, 20f, 0.1f, 40f, -5f)]
+	[InlineData(typeof(BusAI_Script), CarPosition.Left, -5f, 10f, 2f, 20f, 20f, -0.3f, 40f, 5f)]
+	[InlineData(typeof(BusAI_Script), CarPosition.CenterLeft, -1f, 358f, -5f, 20f, 20f, -9f, 40f, -5f)]
+	public void LaneChange(Type script, CarPosition position, float x, float heading, float steer, float torque, float brake, float targetX, float fullTorque, float steerAtZero) {
 		MonoBehaviour ai = Vehicle(script, "car", x, 10, position);
 		Engine.Step(0.1f);
 		Place(ai, x, 59, heading);
@@ -38,6 +41,16 @@ public class TrafficTests : SceneTest {
 		Place(ai, x, 80, heading);
 		Engine.Step(0.1f);
 		Assert.Equal((0f, fullTorque, 0f), Wheels(ai));
+
+		for (int z = 300; z <= 400; z += 100) {
+			Place(ai, x, z);
+			((dynamic) ai).setPosition(position);
+			Engine.Step(0.1f);
+			Assert.Equal((0f, fullTorque, 0f), Wheels(ai));
+			Place(ai, x, z + 50);
+			Engine.Step(0.1f);
+			Assert.Equal((steerAtZero, torque, brake), Wheels(ai));
+		}
 	}
 
 	/// <summary>

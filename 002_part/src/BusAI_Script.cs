@@ -146,7 +146,8 @@ public class BusAI_Script : MonoBehaviour
 		}
 
 		/// <summary>
-		/// Resets rotation and reactivation so a deactivated bus can be placed in a new lane.
+		/// Resets rotation, reactivation and the lane change so a deactivated bus can be placed in a
+		/// new lane.
 		/// </summary>
 		public void setPosition (CarPosition position)
 		{
@@ -156,6 +157,10 @@ public class BusAI_Script : MonoBehaviour
 						gameObject.SetActive (true);
 				}
 				activated = false;
+				turned = false;
+				setSpeed (false);
+				inputSteer = 0;
+				startPoint = transform.position.z;
 		}
 
 		IEnumerator NavigateLeftToMiddle ()
@@ -164,50 +169,49 @@ public class BusAI_Script : MonoBehaviour
 		
 				float distance = bridgePos - carPos; 	
 				// Scales the lateral offset by 4 (100 / 25): 3 units off the road centre gives 12,
-				// and under 2 means within 0.5 units.
+				// and 2 or under means within 0.75 units.
 				int disInPer = (int)Mathf.Abs (distance * 100 / 25);
 		
 				if (carPos != bridgePos) {
 
-				if (transform.eulerAngles.y != 0) {
 					if (distance > 0) {
 						float speed = FrontLeftWheel.motorTorque;
 					
 						if (disInPer > 15 && disInPer <= 44) {
 							setSpeed (true);	
-								if (transform.eulerAngles.y >= 5) {
+								if (transform.eulerAngles.y < 5) {
 										inputSteer = 0.5f;
-								} else if (transform.eulerAngles.y <= 5 && transform.eulerAngles.y >= 40) {
+								} else if (transform.eulerAngles.y > 5 && transform.eulerAngles.y < 40) {
 										inputSteer = 0.2f;
-								} else if (transform.eulerAngles.y <= 355 && transform.eulerAngles.y >= 360) {
+								} else if (transform.eulerAngles.y > 355 && transform.eulerAngles.y < 360) {
 										inputSteer = 0.2f;
-								} else if (transform.eulerAngles.y <= 330 && transform.eulerAngles.y >= 355) {
+								} else if (transform.eulerAngles.y > 330 && transform.eulerAngles.y < 355) {
 										inputSteer = 0.6f;
 								}
 						} else if (disInPer > 8 && disInPer <= 15) {
 							setSpeed (true);
-								if (transform.eulerAngles.y >= 5) {
+								if (transform.eulerAngles.y < 5) {
 										inputSteer = 0.5f;
-								} else if (transform.eulerAngles.y <= 5 && transform.eulerAngles.y >= 7) {
+								} else if (transform.eulerAngles.y > 5 && transform.eulerAngles.y < 7) {
 										inputSteer = 0.2f;
-								} else if (transform.eulerAngles.y <= 355 && transform.eulerAngles.y >= 360) {
+								} else if (transform.eulerAngles.y > 355 && transform.eulerAngles.y < 360) {
 										inputSteer = 0.2f;
-								} else if (transform.eulerAngles.y <= 330 && transform.eulerAngles.y >= 355) {
+								} else if (transform.eulerAngles.y > 330 && transform.eulerAngles.y < 355) {
 										inputSteer = 0.6f;
 								}
 						} else if (disInPer <= 8 && disInPer > 2) {
 							setSpeed (true);	
-							if (transform.eulerAngles.y <= 8) {
+							if (transform.eulerAngles.y > 8 && transform.eulerAngles.y <= 330) {
 									inputSteer = -0.8f;
-							} else if (transform.eulerAngles.y <= 5 && transform.eulerAngles.y > 8) {
+							} else if (transform.eulerAngles.y > 5 && transform.eulerAngles.y <= 8) {
 									inputSteer = -0.4f;
-							} else if (transform.eulerAngles.y <= 355 && transform.eulerAngles.y >= 360) {
+							} else if (transform.eulerAngles.y > 355 && transform.eulerAngles.y < 360) {
 									inputSteer = 0.3f;
-							} else if (transform.eulerAngles.y <= 330 && transform.eulerAngles.y >=355) {
+							} else if (transform.eulerAngles.y > 330 && transform.eulerAngles.y < 355) {
 									inputSteer = 0.6f;
 							}
 						}
-						else if (disInPer < 2) {
+						else if (disInPer <= 2) {
 							// Setting turned stops Update from starting further steering
 							// coroutines for this bus.
 							turned = true;
@@ -219,7 +223,6 @@ public class BusAI_Script : MonoBehaviour
 				
 						}	
 					}
-				}
 }
 				yield return null;
 		}
@@ -232,7 +235,6 @@ public class BusAI_Script : MonoBehaviour
 				int disInPer = (int)Mathf.Abs (distance * 100 / 25);
 		
 				if (carPos != bridgePos) {
-						if (transform.eulerAngles.y != 0) {
 								if (distance >= 0) {	
 
 										if (disInPer >= 0 && disInPer <= 20) {
@@ -259,7 +261,6 @@ public class BusAI_Script : MonoBehaviour
 										}
 								
 								}
-						}
 				}
 				yield return null;
 		}
@@ -273,11 +274,10 @@ public class BusAI_Script : MonoBehaviour
 				int disInPer = (int)Mathf.Abs (distance * 100 / 25);
 		
 				if (carPos != bridgePos) {
-						if (transform.eulerAngles.y != 0) {
 								if (distance > 0) {
 										if (disInPer > 15 && disInPer <= 44) {
 												setSpeed (true);
- 													if (transform.eulerAngles.y > 355 || transform.eulerAngles.y < 0) {
+ 													if (transform.eulerAngles.y > 355 || transform.eulerAngles.y <= 0) {
 															inputSteer = -0.5f;
 													} else if (transform.eulerAngles.y <= 355 && transform.eulerAngles.y >= 350) {
 															inputSteer = -0.2f;
@@ -306,7 +306,7 @@ public class BusAI_Script : MonoBehaviour
 														inputSteer = -0.6f;
 												}
 										}
-										else if (disInPer < 2) {
+										else if (disInPer <= 2) {
 												turned = true;
 												setSpeed (false);
 												inputSteer = 0;
@@ -316,7 +316,6 @@ public class BusAI_Script : MonoBehaviour
 												
 										}	
 								}
-						}
 				}
 				yield return null;
 		}

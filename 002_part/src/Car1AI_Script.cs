@@ -42,8 +42,7 @@ public class Car1AI_Script : MonoBehaviour {
 			transform.rotation = tmp;}
 			FrontLeftWheel.motorTorque = inputTorque;
 			FrontRightWheel.motorTorque = inputTorque;
-			// This is measured along z from the spawn point recorded in Start, which is not reset
-			// by setPosition.
+			// This is measured along z from the point recorded in Start and again by setPosition.
 			distanceCovered = transform.position.z - startPoint;
 			if((!turned) && (distanceCovered >= GameControl.distanceToCover)){
 				switch(carPosition){
@@ -118,7 +117,8 @@ public class Car1AI_Script : MonoBehaviour {
 
 	/// <summary>
 	/// This is called when the car is placed in a lane. It resets the heading, makes the car
-	/// visible, and puts it back to sleep until the bike is near.
+	/// visible, puts it back to sleep until the bike is near, and starts its lane change afresh
+	/// from here.
 	/// </summary>
 	public virtual void  setPosition ( CarPosition position  ){
 		carPosition = position;
@@ -126,6 +126,10 @@ public class Car1AI_Script : MonoBehaviour {
 		if(!gameObject.activeSelf)
 		gameObject.SetActive(true);
 		activated = false;
+		turned = false;
+		setSpeed(false);
+		inputSteer = 0;
+		startPoint = transform.position.z;
 	}
 
 	/// <summary>
@@ -139,7 +143,7 @@ public class Car1AI_Script : MonoBehaviour {
 		int disInPer = (int) Mathf.Abs(distance *100/ 25);
 		
 		if(carPos != bridgePos){
-			if(transform.eulerAngles.y!=0 && distance>0){
+			if(distance>0){
 				if(disInPer >14 && disInPer <= 44){
 					setSpeed(true);
 					if(transform.eulerAngles.y >=5){
@@ -183,9 +187,9 @@ public class Car1AI_Script : MonoBehaviour {
 							inputSteer = 0.6f;
 						}
 					}
-				}else if(disInPer<2){
+				}else if(disInPer<=2){
 					// Reaching the middle ends the manoeuvre. Once turned is true, Update stops
-					// starting navigation, and nothing in this class clears it.
+					// starting navigation until setPosition clears it.
 					turned = true;
 					setSpeed(false);
 					inputSteer = 0;
@@ -200,8 +204,8 @@ public class Car1AI_Script : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// disInPer here grows as the car moves away from the middle. The manoeuvre ends once it passes
-	/// 30, which is more than 7.5 units from bridgePos.
+	/// disInPer here grows as the car moves away from the middle. The manoeuvre ends once it reaches
+	/// 30, which is 7.5 units or more from bridgePos.
 	/// </summary>
 	public virtual IEnumerator  NavigateMiddleToLeft (){
 		float carPos = transform.position.x;
@@ -209,7 +213,7 @@ public class Car1AI_Script : MonoBehaviour {
 		int disInPer = (int)(distance *100/ 25);
 		
 		if(carPos != bridgePos){
-			if(transform.eulerAngles.y!=0 && distance>=0){
+			if(distance>=0){
 				if(disInPer >=0 && disInPer <= 10){
 					setSpeed(true);
 					if(transform.eulerAngles.y >355 || transform.eulerAngles.y == 0){
@@ -248,7 +252,7 @@ public class Car1AI_Script : MonoBehaviour {
 							inputSteer = -0.6f;
 						}
 					}
-				}else if(disInPer>30){
+				}else if(disInPer>=30){
 					turned = true;
 					setSpeed(false);
 					{Quaternion tmp= transform.rotation;
@@ -262,8 +266,8 @@ public class Car1AI_Script : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The bands narrow toward the middle. The manoeuvre ends only when the truncated gap is 0,
-	/// meaning less than 0.25 units.
+	/// The bands narrow toward the middle. The manoeuvre ends once the truncated gap is 2 or less,
+	/// meaning less than 0.75 units.
 	/// </summary>
 	public virtual IEnumerator  NavigateRightToMiddle (){
 		float carPos = transform.position.x;
@@ -271,7 +275,7 @@ public class Car1AI_Script : MonoBehaviour {
 		int disInPer = (int)(distance *100/ 25);
 		
 		if(carPos != bridgePos){
-			if(transform.eulerAngles.y!=0 && distance>0){
+			if(distance>0){
 				if(disInPer >20 && disInPer <= 45){
 					setSpeed(true);
 					if(transform.eulerAngles.y >355 || transform.eulerAngles.y <0){
@@ -310,7 +314,7 @@ public class Car1AI_Script : MonoBehaviour {
 							inputSteer = -0.6f;
 						}
 					}
-				}else if(disInPer <=2 && disInPer == 0){
+				}else if(disInPer <=2){
 					turned = true;
 					setSpeed(false);
 					{Quaternion tmp= transform.rotation;
@@ -327,7 +331,7 @@ public class Car1AI_Script : MonoBehaviour {
 	
 	/// <summary>
 	/// Steering only happens while the car is at or right of the middle, where distance &lt;= 0.
-	/// The manoeuvre ends once disInPer passes 35, which is more than 8.75 units right of
+	/// The manoeuvre ends once disInPer reaches 35, which is 8.75 units or more right of
 	/// bridgePos.
 	/// </summary>
 	public virtual IEnumerator  NavigateMiddleToRight (){
@@ -336,7 +340,6 @@ public class Car1AI_Script : MonoBehaviour {
 		int disInPer = (int) Mathf.Abs(distance * 100/ 25);
 		
 		if(carPos != bridgePos){
-			if(transform.eulerAngles.y!=0){
 				if(distance<=0 || distance<0){
 					if(disInPer >=0 && disInPer < 10){
 						setSpeed(true);
@@ -347,7 +350,7 @@ public class Car1AI_Script : MonoBehaviour {
 					}else if(disInPer >=30 && disInPer<35){
 						setSpeed(true);
 						inputSteer = -0.5f;
-					}else if(disInPer >35){
+					}else if(disInPer >=35){
 						turned = true;
 						setSpeed(false);
 						inputSteer = 0;
@@ -356,7 +359,6 @@ public class Car1AI_Script : MonoBehaviour {
 						transform.rotation = tmp;}
 					}
 				}
-			}
 		}
 		yield return null;
 	}

@@ -117,7 +117,7 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 	}
 	/// <summary>
 	/// Prepares the car for reuse in a lane. Clearing activated puts it back to sleep until the
-	/// rider is near.
+	/// rider is near; its lane change starts afresh from here.
 	/// </summary>
 	public virtual void setPosition(CarPosition position) {
 		carPosition = (CarPosition)(position);
@@ -126,6 +126,10 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 			((UnityEngine.Component)this).gameObject.SetActive(true);
 		}
 		activated = false;
+		turned = false;
+		setSpeed(false);
+		inputSteer = 0;
+		startPoint = ((UnityEngine.Component)this).transform.position.z;
 	}
 	public virtual System.Collections.IEnumerator NavigateLeftToMiddle() {
 		float carX = ((UnityEngine.Component)this).transform.position.x;
@@ -133,7 +137,6 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 		// Distance to centre as a percentage of 25 units, truncated, so 5 units gives 20.
 		int distanceToCoverInPer = (int)(UnityEngine.Mathf.Abs(distanceLeft * 100 / 25));
 		if (carX != bridgePos) {
-			if (((UnityEngine.Component)this).transform.eulerAngles.y != 0) {
 				// Acts only while the car's x is below the road centre. Heading is read as 0–360,
 				// so 330–360 means angled the other way.
 				if (distanceLeft > 0) {
@@ -170,7 +173,7 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 					}
 					else if ((distanceToCoverInPer <= 5) && (distanceToCoverInPer > 2)) {
 						setSpeed(true);
-						if (((UnityEngine.Component)this).transform.eulerAngles.y > 8) {
+						if (((UnityEngine.Component)this).transform.eulerAngles.y > 8 && ((UnityEngine.Component)this).transform.eulerAngles.y <= 330) {
 							inputSteer = -0.6f;
 						}
 						else if (((UnityEngine.Component)this).transform.eulerAngles.y > 5 && ((UnityEngine.Component)this).transform.eulerAngles.y <= 8) {
@@ -183,7 +186,7 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 							inputSteer = 0.6f;
 						}
 					}
-					else if (distanceToCoverInPer < 2) {
+					else if (distanceToCoverInPer <= 2) {
 						turned = true;
 						setSpeed(false);
 						inputSteer = 0;
@@ -192,7 +195,6 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 						((UnityEngine.Component)this).transform.rotation = yr;
 					}
 				}
-			}
 		}
 		yield return null;
 	}
@@ -203,7 +205,6 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 		// the step finishes.
 		int distanceToCoverInPer = (int)(distanceLeft * 100 / 25);
 		if (carX != bridgePos) {
-			if (((UnityEngine.Component)this).transform.eulerAngles.y != 0) {
 				if (distanceLeft >= 0) {
 					if ((distanceToCoverInPer >= 0) && (distanceToCoverInPer <= 10)) {
 						setSpeed(true);
@@ -226,18 +227,16 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 						inputSteer = 0;
 					}
 				}
-			}
 		}
 		yield return null;
 	}
 	public virtual System.Collections.IEnumerator NavigateRightToMiddle() {
 		float carX = ((UnityEngine.Component)this).transform.position.x;
 		float distanceLeft = UnityEngine.Mathf.Abs(bridgePos - carX);
-		// The step finishes only when the truncated percentage is 0, that is, within 0.25 units of
-		// centre.
+		// The step finishes once the truncated percentage is 2 or less, that is, within 0.75 units
+		// of centre.
 		int distanceToCoverInPer = (int)(distanceLeft * 100 / 25);
 		if (carX != bridgePos) {
-			if (((UnityEngine.Component)this).transform.eulerAngles.y != 0) {
 				if (distanceLeft > 0) {
 					if ((distanceToCoverInPer > 15) && (distanceToCoverInPer <= 45)) {
 						setSpeed(true);
@@ -251,7 +250,7 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 						setSpeed(true);
 						inputSteer = 0.3f;
 					}
-					else if ((distanceToCoverInPer <= 2) && (distanceToCoverInPer == 0)) {
+					else if (distanceToCoverInPer <= 2) {
 						turned = true;
 						setSpeed(false);
 						var yn = ((UnityEngine.Component)this).transform.rotation;
@@ -260,7 +259,6 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 						inputSteer = 0;
 					}
 				}
-			}
 		}
 		yield return null;
 	}
