@@ -19,13 +19,13 @@ public class CameraSmoothFollow : UnityEngine.MonoBehaviour {
 			return;
 		}
 		// height is a field, so it stays 15 after a ragdoll has been followed.
-		if ((((UnityEngine.Object)((UnityEngine.Component)target).gameObject).name == "OutLawBikerRagdoll(Clone)") || (((UnityEngine.Object)((UnityEngine.Component)target).gameObject).name == "SuperRiderRagdoll(Clone)") || (((UnityEngine.Object)((UnityEngine.Component)target).gameObject).name == "CowboyRagdoll(Clone)")) {
+		if (target.gameObject.name == "OutLawBikerRagdoll(Clone)" || target.gameObject.name == "SuperRiderRagdoll(Clone)" || target.gameObject.name == "CowboyRagdoll(Clone)") {
 			height = 15f;
 		}
 		float wantedRotationAngle = target.eulerAngles.y;
 		float wantedHeight = target.position.y + height;
-		float currentRotationAngle = ((UnityEngine.Component)this).transform.eulerAngles.y;
-		float currentHeight = ((UnityEngine.Component)this).transform.position.y;
+		float currentRotationAngle = transform.eulerAngles.y;
+		float currentHeight = transform.position.y;
 		// The lerp fraction is damping times frame time: at 60 fps, 3 × 1/60 closes 5% of the gap
 		// each frame.
 		currentRotationAngle = UnityEngine.Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * UnityEngine.Time.deltaTime);
@@ -33,46 +33,41 @@ public class CameraSmoothFollow : UnityEngine.MonoBehaviour {
 		UnityEngine.Quaternion currentRotation = UnityEngine.Quaternion.Euler(0, currentRotationAngle, 0);
 		// Zeroing rotationDamping freezes yaw following. Each ragdoll must have the named hips
 		// child or Find returns null.
-		if (((UnityEngine.Object)((UnityEngine.Component)target).gameObject).name == "OutLawBikerRagdoll(Clone)") {
+		if (target.gameObject.name == "OutLawBikerRagdoll(Clone)") {
 			rotationDamping = 0;
-			((UnityEngine.Component)this).transform.position = ((UnityEngine.Component)((UnityEngine.Component)target).transform.Find("outlawbiker_character_Hips")).transform.position;
+			transform.position = target.transform.Find("outlawbiker_character_Hips").transform.position;
 		}
-		else if (((UnityEngine.Object)((UnityEngine.Component)target).gameObject).name == "SuperRiderRagdoll(Clone)") {
+		else if (target.gameObject.name == "SuperRiderRagdoll(Clone)") {
 			rotationDamping = 0;
-			((UnityEngine.Component)this).transform.position = ((UnityEngine.Component)((UnityEngine.Component)target).transform.Find("skeleton_Biker_Character_Reference/skeleton_Biker_Character_Hips")).transform.position;
+			transform.position = target.transform.Find("skeleton_Biker_Character_Reference/skeleton_Biker_Character_Hips").transform.position;
 		}
-		else if (((UnityEngine.Object)((UnityEngine.Component)target).gameObject).name == "CowboyRagdoll(Clone)") {
+		else if (target.gameObject.name == "CowboyRagdoll(Clone)") {
 			rotationDamping = 0;
-			((UnityEngine.Component)this).transform.position = ((UnityEngine.Component)((UnityEngine.Component)target).transform.Find("cowboy_character_Reference/cowboy_character_Hips")).transform.position;
+			transform.position = target.transform.Find("cowboy_character_Reference/cowboy_character_Hips").transform.position;
 		}
 		else {
-			((UnityEngine.Component)this).transform.position = target.position;
+			transform.position = target.position;
 		}
-		object currentLookAt = null;
+		UnityEngine.Quaternion currentLookAt;
 		UnityEngine.Vector3 targetLookAt;
-		if ((((UnityEngine.Object)((UnityEngine.Component)target).gameObject).name == "OutLawBikerRagdoll(Clone)") || (((UnityEngine.Object)((UnityEngine.Component)target).gameObject).name == "SuperRiderRagdoll(Clone)") || (((UnityEngine.Object)((UnityEngine.Component)target).gameObject).name == "CowboyRagdoll(Clone)")) {
+		if (target.gameObject.name == "OutLawBikerRagdoll(Clone)" || target.gameObject.name == "SuperRiderRagdoll(Clone)" || target.gameObject.name == "CowboyRagdoll(Clone)") {
 			// Steps 10 units back along z at the damped height and slerps toward a 70-degree pitch
 			// about x, looking down on the body.
-			var zs = ((UnityEngine.Component)this).transform.position.z - 10;
-			var zt = ((UnityEngine.Component)this).transform.position;
-			var zu = zt.z = zs;
-			((UnityEngine.Component)this).transform.position = zt;
-			var zv = currentHeight;
-			var zw = ((UnityEngine.Component)this).transform.position;
-			var zx = zw.y = zv;
-			((UnityEngine.Component)this).transform.position = zw;
+			var position = transform.position;
+			position.z -= 10;
+			transform.position = position;
+			position.y = currentHeight;
+			transform.position = position;
 			currentLookAt = UnityEngine.Quaternion.AngleAxis(70, UnityEngine.Vector3.right);
-			((UnityEngine.Component)this).transform.rotation = UnityEngine.Quaternion.Slerp(((UnityEngine.Component)this).transform.rotation, (UnityEngine.Quaternion)(currentLookAt), UnityEngine.Time.deltaTime * 1f);
+			transform.rotation = UnityEngine.Quaternion.Slerp(transform.rotation, currentLookAt, UnityEngine.Time.deltaTime * 1f);
 		}
 		else {
-			((UnityEngine.Component)this).transform.position -= currentRotation * UnityEngine.Vector3.forward * distance;
-			var zo = currentHeight;
-			var zp = ((UnityEngine.Component)this).transform.position;
-			var zq = zp.y = zo;
-			((UnityEngine.Component)this).transform.position = zp;
-			var zr = new UnityEngine.Vector3(target.position.x, target.position.y + 4, target.position.z);
-			targetLookAt = new UnityEngine.Vector3(zr.x, zr.y, zr.z + TransformPosZ);
-			((UnityEngine.Component)this).transform.LookAt(targetLookAt);
+			transform.position -= currentRotation * UnityEngine.Vector3.forward * distance;
+			var position = transform.position;
+			position.y = currentHeight;
+			transform.position = position;
+			targetLookAt = new UnityEngine.Vector3(target.position.x, target.position.y + 4, target.position.z + TransformPosZ);
+			transform.LookAt(targetLookAt);
 		}
 	}
 	public virtual void Main() {
