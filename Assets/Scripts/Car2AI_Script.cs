@@ -26,9 +26,9 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 	}
 	public virtual void Start() {
 		// Lowers the centre of mass to y = -1.5 so the car resists rolling in turns.
-		var yy = ((UnityEngine.Component)this).rigidbody.centerOfMass;
-		var yz = yy.y = -1.5f;
-		((UnityEngine.Component)this).rigidbody.centerOfMass = yy;
+		var centerOfMass = rigidbody.centerOfMass;
+		centerOfMass.y = -1.5f;
+		rigidbody.centerOfMass = centerOfMass;
 		startPoint = ((UnityEngine.Component)this).transform.position.z;
 		bike = UnityEngine.GameObject.Find(GameControl.PlayerBike);
 		bridge = UnityEngine.GameObject.Find(GameControl.ActiveTrack);
@@ -40,9 +40,9 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 	}
 	public virtual void Update() {
 		if (!(AI_Enhanced.stopAICar2)) {
-			var yk = ((UnityEngine.Component)this).transform.rotation;
-			var yl = yk.z = (float)0;
-			((UnityEngine.Component)this).transform.rotation = yk;
+			var rotation = transform.rotation;
+			rotation.z = 0;
+			transform.rotation = rotation;
 			// Torque is reapplied every frame, so the halving in setSpeed(true) never compounds.
 			// StartCoroutine runs the step below at once, so 20 becomes 10 within this same frame.
 			FrontLeftWheel.motorTorque = inputTorque;
@@ -60,17 +60,17 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 					StartCoroutine("NavigateMiddleToLeft");
 				}
 				else if (carPosition == CarPosition.Normal) {
-					var yw = ((UnityEngine.Component)this).transform.rotation;
-					var yx = yw.y = (float)0;
-					((UnityEngine.Component)this).transform.rotation = yw;
+					rotation = transform.rotation;
+					rotation.y = 0;
+					transform.rotation = rotation;
 					FrontLeftWheel.steerAngle = (float)0;
 					FrontRightWheel.steerAngle = (float)0;
 				}
 			}
 			else {
-				var yu = ((UnityEngine.Component)this).transform.rotation;
-				var yv = yu.y = (float)0;
-				((UnityEngine.Component)this).transform.rotation = yu;
+				rotation = transform.rotation;
+				rotation.y = 0;
+				transform.rotation = rotation;
 				FrontLeftWheel.steerAngle = (float)0;
 				FrontRightWheel.steerAngle = (float)0;
 			}
@@ -120,7 +120,7 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 	/// rider is near; its lane change starts afresh from here.
 	/// </summary>
 	public virtual void setPosition(CarPosition position) {
-		carPosition = (CarPosition)(position);
+		carPosition = position;
 		((UnityEngine.Component)this).transform.rotation = UnityEngine.Quaternion.identity;
 		if (!(((UnityEngine.Component)this).gameObject.activeSelf)) {
 			((UnityEngine.Component)this).gameObject.SetActive(true);
@@ -133,14 +133,13 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 	}
 	public virtual System.Collections.IEnumerator NavigateLeftToMiddle() {
 		float carX = ((UnityEngine.Component)this).transform.position.x;
-		float distanceLeft = (float)(bridgePos - carX); 
+		float distanceLeft = bridgePos - carX;
 		// Distance to centre as a percentage of 25 units, truncated, so 5 units gives 20.
 		int distanceToCoverInPer = (int)(UnityEngine.Mathf.Abs(distanceLeft * 100 / 25));
 		if (carX != bridgePos) {
 				// Acts only while the car's x is below the road centre. Heading is read as 0–360,
 				// so 330–360 means angled the other way.
 				if (distanceLeft > 0) {
-					float carSpeed = (float)FrontLeftWheel.motorTorque;
 					if ((distanceToCoverInPer > 14) && (distanceToCoverInPer <= 44)) {
 						setSpeed(true);
 						if (((UnityEngine.Component)this).transform.eulerAngles.y < 5) {
@@ -190,9 +189,9 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 						turned = true;
 						setSpeed(false);
 						inputSteer = 0;
-						var yr = ((UnityEngine.Component)this).transform.rotation;
-						var ys = yr.y = (float)0;
-						((UnityEngine.Component)this).transform.rotation = yr;
+						var rotation = transform.rotation;
+						rotation.y = 0;
+						transform.rotation = rotation;
 					}
 				}
 		}
@@ -221,9 +220,9 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 					else if (distanceToCoverInPer > 30) {
 						turned = true;
 						setSpeed(false);
-						var yp = ((UnityEngine.Component)this).transform.rotation;
-						var yq = yp.y = (float)0;
-						((UnityEngine.Component)this).transform.rotation = yp;
+						var rotation = transform.rotation;
+						rotation.y = 0;
+						transform.rotation = rotation;
 						inputSteer = 0;
 					}
 				}
@@ -253,9 +252,9 @@ public class Car2AI_Script : UnityEngine.MonoBehaviour {
 					else if (distanceToCoverInPer <= 2) {
 						turned = true;
 						setSpeed(false);
-						var yn = ((UnityEngine.Component)this).transform.rotation;
-						var yo = yn.y = (float)0;
-						((UnityEngine.Component)this).transform.rotation = yn;
+						var rotation = transform.rotation;
+						rotation.y = 0;
+						transform.rotation = rotation;
 						inputSteer = 0;
 					}
 				}
