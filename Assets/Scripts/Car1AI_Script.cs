@@ -12,15 +12,14 @@ public class Car1AI_Script : MonoBehaviour {
 	private RaycastHit hit;
 	private GameObject bike, bridge;
 	private float bridgePos;
-	private BoxCollider collider;
+	private BoxCollider roadCollider;
 	private float bridgeWidth;
 
 	// Use this for initialization
 	public virtual void  Start () {
-		float tmp;
 		Vector3 centerOfMass = GetComponent<Rigidbody>().centerOfMass;
 		// A lower centre of mass keeps the car from tipping while it steers.
-		centerOfMass.y = tmp =-1.5f;
+		centerOfMass.y = -1.5f;
 		GetComponent<Rigidbody>().centerOfMass = centerOfMass;
 		startPoint = transform.position.z;
 
@@ -29,9 +28,9 @@ public class Car1AI_Script : MonoBehaviour {
 		// The x of the road collider's centre is taken as the track middle that every lane change
 		// aims for or measures from.
 		bridgePos = bridge.transform.Find("Colliders").transform.Find("RoadCollider").transform.position.x;
-		collider = bridge.transform.Find("Colliders").transform.Find("RoadCollider").GetComponent<Collider>() as BoxCollider;
+		roadCollider = bridge.transform.Find("Colliders").transform.Find("RoadCollider").GetComponent<Collider>() as BoxCollider;
 		// Size is in the collider's local space, so the box's scale is not applied.
-		bridgeWidth = collider.size.x;
+		bridgeWidth = roadCollider.size.x;
 	}
 
 	// Update is called once per frame

@@ -17,7 +17,7 @@ public class CoinCollisionDetection : MonoBehaviour
 	public virtual void Start()
 	{
 		target = GameObject.Find(GameControl.PlayerBike).transform;
-		transform.rotation = Quaternion.AngleAxis((float) 90, Vector3.forward);
+		transform.rotation = Quaternion.AngleAxis(90, Vector3.forward);
 	}
 
 	public virtual void Update()
@@ -45,7 +45,7 @@ public class CoinCollisionDetection : MonoBehaviour
 	public virtual System.Collections.IEnumerator DestroyObject()
 	{
 		// The half-second delay lets the pickup sound play before the coin is hidden.
-		yield return (object) new WaitForSeconds((float) 0.5f);
+		yield return new WaitForSeconds(0.5f);
 		gameObject.SetActive(false);
 	}
 }

@@ -14,6 +14,6 @@ public class DrawWaypointGizmos_Script : MonoBehaviour
 		// the parent too.
 		Component[] transforms = gameObject.GetComponentsInChildren(typeof(Transform));
 		foreach (Transform childTransform in transforms)
-			Gizmos.DrawSphere(childTransform.position, (float) 1);
+			Gizmos.DrawSphere(childTransform.position, 1);
 	}
 }
