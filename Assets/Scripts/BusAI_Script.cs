@@ -18,7 +18,6 @@ public class BusAI_Script : MonoBehaviour
 		GameObject bike;
 		GameObject bridge;
 		float bridgePos;
-		BoxCollider collider;
 		float bridgeWidth;
 
 		void Start ()
@@ -50,10 +49,10 @@ public class BusAI_Script : MonoBehaviour
 						FrontLeftWheel.motorTorque = inputTorque;
 						FrontRightWheel.motorTorque = inputTorque;
 
-						// Progress is measured along world z only, so the 50-unit trigger below
+						// Progress is measured along world z only, so the distanceToCover trigger below
 						// assumes the road runs along +z.
 						distanceCovered = transform.position.z - startPoint;
-						if (!turned && distanceCovered >= 50) {
+						if (!turned && distanceCovered >= GameControl.distanceToCover) {
 								// Each coroutine runs one step and then ends, so while turned is
 								// false a fresh one starts every frame and recomputes inputSteer.
 								switch (carPosition) {
@@ -175,7 +174,6 @@ public class BusAI_Script : MonoBehaviour
 				if (carPos != bridgePos) {
 
 					if (distance > 0) {
-						float speed = FrontLeftWheel.motorTorque;
 					
 						if (disInPer > 15 && disInPer <= 44) {
 							setSpeed (true);	
